@@ -1,0 +1,181 @@
+// The start: builds the named scene's GameObjects in code, as its scene file would, then runs the
+// commands that standard input gives, one a line (see README.md).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using pumpkin.display;
+using pumpkin.events;
+using pumpkin.text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+	static Dictionary<string, Action> scenes = new Dictionary<string, Action>
+	{
+		{ "CSharpEvents", () => new GameObject("CSharpEvents").AddComponent<CSharpEvents>() },
+		{ "PlayerBehaviour", () => new GameObject("player").AddComponent<PlayerBehaviour>().limitSpace = new Vector2(5, 3) },
+	};
+
+	public static void Main(string[] args)
+	{
+		Engine.scenes = scenes;
+		SceneManager.LoadScene(args[0]);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+			run(line.Trim());
+	}
+
+	static void run(string line)
+	{
+		string[] words = line.Split(' ');
+		string rest = line.Substring(words[0].Length).Trim();
+		TouchScreenKeyboard keyboard = TouchScreenKeyboard.current;
+		switch (words[0])
+		{
+			case "frames":
+				for (int i = int.Parse(words[1]); i > 0; i--)
+					Engine.Frame();
+				break;
+			case "click":
+				if (rest == "")
+					Input.mouseButtonDown = true;
+				else
+					mouse(rest, MouseEvent.MOUSE_DOWN, MouseEvent.MOUSE_UP, MouseEvent.CLICK);
+				break;
+			case "down":
+				mouse(rest, MouseEvent.MOUSE_DOWN);
+				break;
+			case "up":
+				mouse(rest, MouseEvent.MOUSE_UP);
+				break;
+			case "over":
+				mouse(rest, MouseEvent.MOUSE_ENTER);
+				break;
+			case "out":
+				mouse(rest, MouseEvent.MOUSE_LEAVE);
+				break;
+			case "type":
+				Input.inputString = rest;
+				if (keyboard != null && keyboard.active)
+					keyboard.text = rest;
+				break;
+			case "done":
+				keyboard.done = true;
+				keyboard.active = false;
+				break;
+			case "axis":
+				Input.axes["Horizontal"] = number(words[1]);
+				Input.axes["Vertical"] = number(words[2]);
+				break;
+			case "gui":
+				GUILayout.press = rest;
+				break;
+			case "set":
+				set(GameObject.Find(words[1]), words[2], words.Skip(3).Select(number).ToArray());
+				break;
+			case "send":
+				send(GameObject.Find(words[1]), words[2], words.Length > 3 ? GameObject.Find(words[3]) : null);
+				break;
+			case "show":
+				show();
+				break;
+		}
+	}
+
+	static float number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	static IEnumerable<Stage> stages()
+	{
+		return Engine.objects.SelectMany(o => o.components).OfType<MovieClipBehaviour>().Select(b => b.stage);
+	}
+
+	/// <summary>
+	/// The object of that name that the mouse can reach, as the runtime's hit test would allow.
+	/// </summary>
+	static DisplayObject find(DisplayObject o, string name)
+	{
+		if (o.name == name && o.mouseEnabled)
+			return o;
+		DisplayObjectContainer container = o as DisplayObjectContainer;
+		if (container == null || !container.mouseChildrenEnabled)
+			return null;
+		return container.children.Select(c => find(c, name)).FirstOrDefault(c => c != null);
+	}
+
+	static void mouse(string name, params string[] types)
+	{
+		DisplayObject target = stages().Select(s => find(s, name)).FirstOrDefault(o => o != null);
+		if (target == null)
+		{
+			Console.WriteLine("No display object " + name);
+			return;
+		}
+		TextField field = target as TextField;
+		if (types.Length > 1 && field != null && field.type == TextFieldType.INPUT)
+			target.stage.focus = target;
+		foreach (string type in types)
+			target.fireEvent(new MouseEvent(type));
+	}
+
+	static void set(GameObject go, string member, float[] values)
+	{
+		object value = values.Length == 3 ? new Vector3(values[0], values[1], values[2]) : values.Length == 2 ? (object)new Vector2(values[0], values[1]) : values[0];
+		foreach (Component c in go.components)
+		{
+			MemberInfo m = c.GetType().GetMember(member).FirstOrDefault();
+			FieldInfo field = m as FieldInfo;
+			PropertyInfo property = m as PropertyInfo;
+			if (field != null)
+				field.SetValue(c, Convert.ChangeType(value, field.FieldType));
+			else if (property != null)
+				property.SetValue(c, Convert.ChangeType(value, property.PropertyType));
+			else
+				continue;
+			return;
+		}
+	}
+
+	static void send(GameObject go, string message, GameObject other)
+	{
+		object contact = other == null ? null : message.StartsWith("OnCollision") ? new Collision2D { gameObject = other } : (object)other.GetComponent<Collider2D>();
+		go.SendMessage(message, contact);
+	}
+
+	static void show()
+	{
+		foreach (GameObject go in Engine.objects)
+		{
+			Console.WriteLine(go.name + " " + go.transform.position);
+			foreach (Component c in go.components.Skip(1))
+			{
+				Console.WriteLine("  " + c);
+				MovieClipBehaviour behaviour = c as MovieClipBehaviour;
+				if (behaviour != null)
+					print(behaviour.stage, "    ");
+			}
+		}
+		TouchScreenKeyboard keyboard = TouchScreenKeyboard.current;
+		if (keyboard != null)
+			Console.WriteLine("Keyboard \"" + keyboard.text + "\"" + (keyboard.active ? " open" : " closed"));
+		Console.WriteLine("GUI: " + string.Join(" | ", GUILayout.shown));
+	}
+
+	static void print(DisplayObject o, string indent)
+	{
+		Console.WriteLine(indent + o);
+		if (o is Stage)
+			Console.WriteLine(indent + "  focus " + ((Stage)o).focus);
+		DisplayObjectContainer container = o as DisplayObjectContainer;
+		if (container != null)
+			foreach (DisplayObject child in container.children)
+				print(child, indent + "  ");
+	}
+}
