@@ -19,7 +19,45 @@ public static class Program
 	{
 		{ "CSharpEvents", () => new GameObject("CSharpEvents").AddComponent<CSharpEvents>() },
 		{ "PlayerBehaviour", () => new GameObject("player").AddComponent<PlayerBehaviour>().limitSpace = new Vector2(5, 3) },
+		{ "game", game },
+		{ "over", () => new GameObject("gameover").AddComponent<gameover>() },
 	};
+
+	static void game()
+	{
+		GameObject go = new GameObject("player");
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<player>().velocidade = 3;
+
+		go = new GameObject("fundo");
+		go.AddComponent<Renderer>();
+		go.AddComponent<moveOffset>().velocidade = 0.5f;
+
+		// The prefab asset stays out of the scene; rocks respawn as its clones.
+		GameObject prefab = rock();
+		Engine.objects.Remove(prefab);
+		prefab.GetComponent<rocha>().rochaPrefab = prefab;
+		go = rock();
+		go.transform.position = new Vector3(8, -2, 0);
+		go.GetComponent<rocha>().rochaPrefab = prefab;
+
+		new GameObject("espinho") { tag = "espinho" }.AddComponent<Collider2D>();
+
+		go = new GameObject("pontos");
+		go.AddComponent<pontuacao>().pontosTXT = go.AddComponent<Text>();
+	}
+
+	static GameObject rock()
+	{
+		GameObject go = new GameObject("rocha") { tag = "rocha" };
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<Collider2D>();
+		rocha r = go.AddComponent<rocha>();
+		r.atritoMinimo = 1;
+		r.atritoMaximo = 4;
+		return go;
+	}
 
 	public static void Main(string[] args)
 	{
