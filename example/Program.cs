@@ -21,7 +21,16 @@ public static class Program
 		{ "PlayerBehaviour", () => new GameObject("player").AddComponent<PlayerBehaviour>().limitSpace = new Vector2(5, 3) },
 		{ "game", game },
 		{ "over", () => new GameObject("gameover").AddComponent<gameover>() },
+		{ "FluidLayouts", () => overlay("Camera").AddComponent<FluidLayouts>() },
 	};
+
+	static GameObject overlay(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<Camera>();
+		go.AddComponent<MovieClipOverlayCameraBehaviour>();
+		return go;
+	}
 
 	static void game()
 	{
@@ -209,8 +218,6 @@ public static class Program
 	static void print(DisplayObject o, string indent)
 	{
 		Console.WriteLine(indent + o);
-		if (o is Stage)
-			Console.WriteLine(indent + "  focus " + ((Stage)o).focus);
 		DisplayObjectContainer container = o as DisplayObjectContainer;
 		if (container != null)
 			foreach (DisplayObject child in container.children)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -35,5 +36,26 @@ public class JobTests
 		Assert.EndsWith("\n" + gameOver, output);
 		Assert.Contains("espinho", output);
 		Assert.EndsWith("\n" + gameOver, "\n" + Example.Run("game", "send player OnTriggerEnter2D rocha", "show"));
+	}
+
+	static string screens(string show)
+	{
+		return string.Join(" ", Regex.Matches(show, @"symbol (Menu|WorldSelect|LevelSelect|Hud) ").Select(m => m.Groups[1].Value));
+	}
+
+	[Fact]
+	public void FluidLayoutsGoesFromMenuThroughWorldsAndLevelsToHudAndBack()
+	{
+		string output = Example.Run("FluidLayouts", "show", "click btn2", "click btn3", "click btn1", "show", "click btn_shop", "click btn_back", "click btn1", "click btn_world2", "show", "click btn_level9", "show", "click btn_sound", "click btn_pause", "show");
+		string[] shows = output.Split("GUI:");
+		Assert.Equal(new[] { "Menu", "WorldSelect", "LevelSelect", "Hud", "Menu", "" }, shows.Select(screens));
+		Assert.Matches("\"PLAY\"(.|\n)*\"OPTIONS\"(.|\n)*\"EXIT\"", shows[0]);
+		Assert.Matches("\"BACK\"(.|\n)*\"SHOP\"(.|\n)*\"1\"(.|\n)*\"2\"(.|\n)*\"3\"", shows[1]);
+		for (int i = 1; i <= 8; i++)
+			Assert.Matches("btn_level" + i + " .*\n.*frame 1/2 stopped\n.*\"" + i + "\"", shows[2]);
+		Assert.Matches("btn_level9 .*\n.*frame 2/2 stopped", shows[2]);
+		Assert.Contains("Options CLICK!\nExit CLICK! \n", output);
+		Assert.Contains("Shop CLICK!", output);
+		Assert.Contains("Sound CLICK!", output);
 	}
 }

@@ -186,18 +186,14 @@ namespace UnityEngine
 			building = false;
 			foreach (GameObject go in objects.ToArray())
 				go.SendMessage("Awake");
+			Start(objects.SelectMany(o => o.components).ToArray());
 		}
 
 		public static void Frame()
 		{
 			Time.frameCount++;
 			Component[] live = objects.SelectMany(o => o.components).ToArray();
-			foreach (Component c in live.Where(c => !c.started))
-			{
-				c.started = true;
-				if (c)
-					Call(c, "Start", null);
-			}
+			Start(live);
 			Phase(live, "FixedUpdate");
 			Phase(live, "Update");
 			Step(wait => !(wait is WaitForEndOfFrame));
@@ -212,6 +208,16 @@ namespace UnityEngine
 			foreach (GameObject go in destroyQueue.ToArray())
 				Kill(go);
 			destroyQueue.Clear();
+		}
+
+		static void Start(Component[] live)
+		{
+			foreach (Component c in live.Where(c => !c.started))
+			{
+				c.started = true;
+				if (c)
+					Call(c, "Start", null);
+			}
 		}
 
 		static void Phase(Component[] live, string message)

@@ -280,6 +280,11 @@ namespace pumpkin.display
 			}
 		}
 
+		public override string ToString()
+		{
+			return base.ToString() + (focused == null ? "" : " focus " + focused.name);
+		}
+
 		internal void updateFrames()
 		{
 			foreach (MovieClip clip in tree().OfType<MovieClip>().ToArray())
