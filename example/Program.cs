@@ -22,7 +22,22 @@ public static class Program
 		{ "game", game },
 		{ "over", () => new GameObject("gameover").AddComponent<gameover>() },
 		{ "FluidLayouts", () => overlay("Camera").AddComponent<FluidLayouts>() },
+		{ "ARPanel", arPanel },
 	};
+
+	static void arPanel()
+	{
+		new GameObject("MainLight").AddComponent<Light>();
+		GameObject player = new GameObject("player");
+		player.transform.position = new Vector3(0, 0, 3);
+		Collider bounds = new GameObject("bounds").AddComponent<Collider>();
+		bounds.size = new Vector3(20, 2, 20);
+		GameObject panel = new GameObject("panel");
+		panel.AddComponent<MovieClipBehaviour>().linkage = "uniSWF/Examples/Extra examples/AR panel/swf/arPanel.swf:Panel";
+		ARPanelControllerCS controller = panel.AddComponent<ARPanelControllerCS>();
+		controller.player = player;
+		controller.moveBounds = bounds;
+	}
 
 	static GameObject overlay(string name)
 	{

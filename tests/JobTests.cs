@@ -58,4 +58,31 @@ public class JobTests
 		Assert.Contains("Shop CLICK!", output);
 		Assert.Contains("Sound CLICK!", output);
 	}
+
+	[Fact]
+	public void ARPanelOpensAnswersTheMouseAndClosesBack()
+	{
+		string[] shows = Example.Run("ARPanel", "frames 1", "show", "click activate_btn", "frames 70", "show", "over itemtile_3", "show", "down itemtile_3", "frames 40", "show", "click close_btn", "frames 70", "show").Split("GUI:");
+		Assert.Contains("Light intensity 0.31\n", shows[0]);
+		Assert.Contains("symbol Panel frame 1/65 stopped", shows[0]);
+		Assert.Contains("Light intensity 1\n", shows[1]);
+		Assert.Contains("z space -0.3\n", shows[1]);
+		Assert.Contains("symbol Panel frame 65/65 stopped", shows[1]);
+		for (int i = 1; i <= 9; i++)
+			Assert.Contains("weapon_" + i + " (0, 0) 0x0 scale (1, 1) alpha 1 symbol Weapon frame " + i + "/9", shows[1]);
+		Assert.Contains("itemtile_3 (0, 0) 0x0 scale (1, 1) alpha 1 symbol Button frame 2/2", shows[2]);
+		Assert.Contains("z space 0.19", shows[3]);
+		Assert.Contains("symbol Panel frame 1/65 stopped", shows[4]);
+	}
+
+	[Fact]
+	public void ARPanelActsOnlyWithinReachAndKeepsThePlayerInBounds()
+	{
+		string output = Example.Run("ARPanel", "set player position 0 0 9", "click activate_btn", "frames 70", "axis 1 0", "frames 200", "show");
+		Assert.Contains("player (10, 0, 9)", output);
+		Assert.Contains("symbol Panel frame 1/65 stopped", output);
+		string[] shows = Example.Run("ARPanel", "click activate_btn", "frames 70", "show", "axis 0 1", "frames 100", "show").Split("GUI:");
+		Assert.Contains("symbol Panel frame 65/65 stopped", shows[0]);
+		Assert.Contains("symbol Panel frame 1/65 stopped", shows[1]);
+	}
 }
