@@ -23,6 +23,7 @@ public static class Program
 		{ "over", () => new GameObject("gameover").AddComponent<gameover>() },
 		{ "FluidLayouts", () => overlay("Camera").AddComponent<FluidLayouts>() },
 		{ "ARPanel", arPanel },
+		{ "MemoryManagement", () => new GameObject("MemoryManagement").AddComponent<MemoryManagementMainBehaviour>() },
 	};
 
 	static void arPanel()

@@ -85,4 +85,24 @@ public class JobTests
 		Assert.Contains("symbol Panel frame 65/65 stopped", shows[0]);
 		Assert.Contains("symbol Panel frame 1/65 stopped", shows[1]);
 	}
+
+	[Fact]
+	public void MemoryManagementLoadsFadesCachesUnloadsAndChangesScene()
+	{
+		string[] shows = Example.Run("MemoryManagement", "frames 2", "show", "frames 120", "show", "frames 150", "gui Show loaded swfs", "frames 2", "show",
+			"gui Load swf", "frames 2", "show", "gui Unload swf[1]", "frames 2", "show", "gui Unload all", "frames 2", "show", "gui Change scene", "frames 60", "show").Split("\nGUI:");
+		Assert.Matches("symbol LoadingScreen .*\n.*\n.*\"TIP: Random hint #1\"(.|\n)*symbol Civ2 ", shows[0]);
+		Assert.StartsWith(" gc total kb: ", shows[1]);
+		Assert.Contains("| cached textures: 2 | cached swfs: 2 | dynamic materials: 0 | stage objects: 2 | stage objects: 1 | [Load swf] | [Unload all] | [Change scene] | [Show loaded swfs]\n", shows[1]);
+		Assert.Contains("\"TIP: Random hint #2\"", shows[1]);
+		Assert.DoesNotContain("overlayCam", shows[2]);
+		Assert.Contains("memGameAssets2.swf", shows[3]);
+		Assert.DoesNotContain("memLoadingAssets1.swf", shows[3]);
+		Assert.Contains("| cached swfs: 2 |", shows[4]);
+		Assert.Contains("| [Unload swf[1]] | [Unload swf[2]] |", shows[4]);
+		Assert.Contains("| cached swfs: 1 |", shows[5]);
+		Assert.Contains("| [Load swf] |", shows[5]);
+		Assert.Contains("| cached swfs: 0 | dynamic materials: 0 | stage objects: 0 |", shows[6]);
+		Assert.Contains("\"TIP: Random hint #1\"", shows[6]);
+	}
 }
