@@ -24,6 +24,8 @@ public static class Program
 		{ "FluidLayouts", () => overlay("Camera").AddComponent<FluidLayouts>() },
 		{ "ARPanel", arPanel },
 		{ "MemoryManagement", () => new GameObject("MemoryManagement").AddComponent<MemoryManagementMainBehaviour>() },
+		{ "AdvancedKeyboardInput", () => overlay("Camera").AddComponent<AdvancedKeyboardInput>() },
+		{ "TouchInput", () => overlay("Camera").AddComponent<TouchInputExample>() },
 	};
 
 	static void arPanel()

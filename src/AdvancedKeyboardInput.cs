@@ -36,6 +36,15 @@ public class AdvancedKeyboardInput : MonoBehaviour
 		});
 	}
 
+	private void Update()
+	{
+		foreach(char c in Input.inputString)
+		{
+			injectKeyEvent(c.ToString(), KeyboardEvent.KEY_DOWN);
+			injectKeyEvent(c.ToString(), KeyboardEvent.KEY_UP);
+		}
+	}
+
 	/*
 	 * Example of how to trigger key events directly via code
 	 */

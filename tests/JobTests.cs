@@ -105,4 +105,25 @@ public class JobTests
 		Assert.Contains("| cached swfs: 0 | dynamic materials: 0 | stage objects: 0 |", shows[6]);
 		Assert.Contains("\"TIP: Random hint #1\"", shows[6]);
 	}
+
+	[Fact]
+	public void AdvancedKeyboardInputLogsEachTypedKeyDownThenUp()
+	{
+		Assert.Equal("Type to trigger key events\nKEY_DOWN: a, charCode:97, controlKey: False\nKEY_UP: a, charCode:97, controlKey: False\n"
+			+ "KEY_DOWN: b, charCode:98, controlKey: False\nKEY_UP: b, charCode:98, controlKey: False\n", Example.Run("AdvancedKeyboardInput", "type ab", "frames 1", "frames 2"));
+	}
+
+	[Fact]
+	public void TouchInputOpensTheKeyboardOnATextFieldAndCopiesTypingUntilDone()
+	{
+		string[] shows = Example.Run("TouchInput", "click background", "show", "click inputTxt", "show", "type hello", "frames 2", "show", "done", "frames 1", "type later", "frames 2", "show").Split("GUI:");
+		Assert.Contains("symbol Root", shows[0]);
+		Assert.Contains("MovieClip  (300, 100) ", shows[0]);
+		Assert.DoesNotContain("Keyboard", shows[0]);
+		Assert.Contains("Keyboard \"Tap to type\" open", shows[1]);
+		Assert.Contains("inputTxt (0, 0) 200x40 scale (1, 1) alpha 1 \"hello\"", shows[2]);
+		Assert.Contains("alpha 1 focus inputTxt", shows[2]);
+		Assert.Contains("\"hello\"", shows[3]);
+		Assert.DoesNotContain("focus", shows[3]);
+	}
 }
