@@ -26,7 +26,33 @@ public static class Program
 		{ "MemoryManagement", () => new GameObject("MemoryManagement").AddComponent<MemoryManagementMainBehaviour>() },
 		{ "AdvancedKeyboardInput", () => overlay("Camera").AddComponent<AdvancedKeyboardInput>() },
 		{ "TouchInput", () => overlay("Camera").AddComponent<TouchInputExample>() },
+		{ "BMFontReaderExample", () => camera().AddComponent<BMFontReaderExample>().bmFonts = fonts() },
+		{ "ProgramaticTextFields", programaticTextFields },
 	};
+
+	static GameObject camera()
+	{
+		GameObject go = new GameObject("Camera");
+		go.AddComponent<Camera>();
+		return go;
+	}
+
+	static BMFontDefinition[] fonts()
+	{
+		BMFontDefinition font = new BMFontDefinition();
+		font.fontName = "Times Bold";
+		font.size = 64;
+		font.fontAsset = new TextAsset(File.ReadAllText(Path.Combine(Application.dataPath, "uniSWF/Examples/Extra examples/BMFont reader/fonts/TimesBold.xml")));
+		font.textures = new Texture[] { new Texture() };
+		return new[] { font };
+	}
+
+	static void programaticTextFields()
+	{
+		GameObject go = camera();
+		go.AddComponent<BMFontsBehaviour>().bmFonts = fonts();
+		go.AddComponent<ProgramaticTextFields>();
+	}
 
 	static void arPanel()
 	{
@@ -44,8 +70,8 @@ public static class Program
 
 	static GameObject overlay(string name)
 	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<Camera>();
+		GameObject go = camera();
+		go.name = name;
 		go.AddComponent<MovieClipOverlayCameraBehaviour>();
 		return go;
 	}

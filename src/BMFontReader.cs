@@ -123,7 +123,7 @@ public class BMFontReader
 				
 				BitmapFontCharInfo charInfo = new BitmapFontCharInfo();
 				charInfo.c = id;
-				charInfo.charHeight = w;
+				charInfo.charHeight = h;
 				charInfo.charWidth = xadvance;		
 				charInfo.charStartX = 0;
 				charInfo.charStartY = yoffset;				

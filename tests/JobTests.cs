@@ -126,4 +126,22 @@ public class JobTests
 		Assert.Contains("\"hello\"", shows[3]);
 		Assert.DoesNotContain("focus", shows[3]);
 	}
+
+	[Fact]
+	public void BMFontReaderExampleShowsTheFontClipAndAColouredBitmapTextField()
+	{
+		string output = Example.Run("BMFontReaderExample", "show");
+		Assert.Contains("symbol Font ", output);
+		Assert.Contains("BitmapTextField  (10, 100) 500x200 scale (1, 1) alpha 1 \"BMText set from code, Appended text\" font Times Bold size 64 colour RGBA(0, 1, 0, 1), "
+			+ "RGBA(0, 1, 1, 1) on 7-9, RGBA(1, 0, 0, 1) on 16-19, font registered True\n", output);
+	}
+
+	[Fact]
+	public void ProgramaticTextFieldsRestylesTheSwfFieldAndAddsABitmapTextField()
+	{
+		string output = Example.Run("ProgramaticTextFields", "show");
+		Assert.Contains("TextField txt (0, 0) 400x40 scale (1, 1) alpha 1 \"Text from the swf\" font Arial size 30 colour", output);
+		Assert.Contains("\"Text set from code, Appended text\" font Times Bold size 64 colour RGBA(0, 1, 0, 1), "
+			+ "RGBA(0, 1, 1, 1) on 5-8, RGBA(1, 0, 0, 1) on 14-17, font registered True\n", output);
+	}
 }
