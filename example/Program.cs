@@ -28,7 +28,17 @@ public static class Program
 		{ "TouchInput", () => overlay("Camera").AddComponent<TouchInputExample>() },
 		{ "BMFontReaderExample", () => camera().AddComponent<BMFontReaderExample>().bmFonts = fonts() },
 		{ "ProgramaticTextFields", programaticTextFields },
+		{ "Scale9", scale9 },
 	};
+
+	static void scale9()
+	{
+		Scale9ExampleBehaviour example = overlay("Scale9").AddComponent<Scale9ExampleBehaviour>();
+		example.x = 220;
+		example.y = 350;
+		example.scaleX = 1;
+		example.scaleY = 1;
+	}
 
 	static GameObject camera()
 	{

@@ -144,4 +144,24 @@ public class JobTests
 		Assert.Contains("\"Text set from code, Appended text\" font Times Bold size 64 colour RGBA(0, 1, 0, 1), "
 			+ "RGBA(0, 1, 1, 1) on 5-8, RGBA(1, 0, 0, 1) on 14-17, font registered True\n", output);
 	}
+
+	[Fact]
+	public void Scale9CutsNineTilesAndLaysThemOutForTheScale()
+	{
+		string[] shows = Example.Run("Scale9", "frames 1", "show", "set Scale9 scaleX 2", "frames 1", "show").Split("GUI:");
+		string[] clips = shows[0].Split("symbol TimelineUseCaseExample");
+		foreach (string clip in clips)
+		{
+			Assert.Equal(9, Regex.Matches(clip, "Sprite .* uv ").Count);
+			Assert.Contains("Sprite  (0, 0) 6x10 scale (1, 1) alpha 1 uv (0, 0, 0.0213, 0.1429)", clip);
+			Assert.Contains("Sprite  (6, 10) 270x50 scale (1, 1) alpha 1 uv (0.0213, 0.1429, 0.9574, 0.7143)", clip);
+			Assert.Contains("Sprite  (276, 60) 6x10 scale (1, 1)", clip);
+		}
+		Assert.Contains("Scale9MovieClip  (220, 350) 282x70 ", clips[0]);
+		Assert.Contains("Scale9MovieClip button (20, 20) ", clips[1]);
+		Assert.Contains("Scale9MovieClip  (220, 350) 558x70 scale (2, 1) ", shows[1]);
+		Assert.Contains("Sprite  (0, 0) 3x10 scale (0.5, 1) ", shows[1]);
+		Assert.Contains("Sprite  (3, 10) 270x50 scale (1, 1) ", shows[1]);
+		Assert.Contains("Sprite  (276, 60) 3x10 scale (0.5, 1) ", shows[1]);
+	}
 }
