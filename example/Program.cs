@@ -29,6 +29,7 @@ public static class Program
 		{ "BMFontReaderExample", () => camera().AddComponent<BMFontReaderExample>().bmFonts = fonts() },
 		{ "ProgramaticTextFields", programaticTextFields },
 		{ "Scale9", scale9 },
+		{ "AssetBundle", () => overlay("Camera").AddComponent<AssetBundleExample>() },
 	};
 
 	static void scale9()

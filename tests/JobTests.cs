@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class JobTests
@@ -116,9 +118,9 @@ public class JobTests
 	[Fact]
 	public void TouchInputOpensTheKeyboardOnATextFieldAndCopiesTypingUntilDone()
 	{
-		string[] shows = Example.Run("TouchInput", "click background", "show", "click inputTxt", "show", "type hello", "frames 2", "show", "done", "frames 1", "type later", "frames 2", "show").Split("GUI:");
+		string[] shows = Example.Run("TouchInput", "click Root", "show", "click inputTxt", "show", "type hello", "frames 2", "show", "done", "frames 1", "type later", "frames 2", "show").Split("GUI:");
 		Assert.Contains("symbol Root", shows[0]);
-		Assert.Contains("MovieClip  (300, 100) ", shows[0]);
+		Assert.Contains("MovieClip Root (300, 100) ", shows[0]);
 		Assert.DoesNotContain("Keyboard", shows[0]);
 		Assert.Contains("Keyboard \"Tap to type\" open", shows[1]);
 		Assert.Contains("inputTxt (0, 0) 200x40 scale (1, 1) alpha 1 \"hello\"", shows[2]);
@@ -157,11 +159,38 @@ public class JobTests
 			Assert.Contains("Sprite  (6, 10) 270x50 scale (1, 1) alpha 1 uv (0.0213, 0.1429, 0.9574, 0.7143)", clip);
 			Assert.Contains("Sprite  (276, 60) 6x10 scale (1, 1)", clip);
 		}
-		Assert.Contains("Scale9MovieClip  (220, 350) 282x70 ", clips[0]);
+		Assert.Contains("Scale9MovieClip ButtonSliceExample1 (220, 350) 282x70 ", clips[0]);
 		Assert.Contains("Scale9MovieClip button (20, 20) ", clips[1]);
-		Assert.Contains("Scale9MovieClip  (220, 350) 558x70 scale (2, 1) ", shows[1]);
+		Assert.Contains("Scale9MovieClip ButtonSliceExample1 (220, 350) 558x70 scale (2, 1) ", shows[1]);
 		Assert.Contains("Sprite  (0, 0) 3x10 scale (0.5, 1) ", shows[1]);
 		Assert.Contains("Sprite  (3, 10) 270x50 scale (1, 1) ", shows[1]);
 		Assert.Contains("Sprite  (276, 60) 3x10 scale (0.5, 1) ", shows[1]);
+	}
+
+	[Fact]
+	public void AssetBundleAddsItsSwfToTheLoaderAndUnloadsOnTheButton()
+	{
+		string output = Example.Run("AssetBundle", "frames 2", "show", "click btn_ui");
+		Assert.StartsWith("Asset bundle loaded, adding to resource loader\n", output);
+		Assert.Contains("MovieClip Zombie (350, 225) 100x150 ", output);
+		Assert.Matches("MovieClip btn_ui \\(80, 30\\) 80x30 .*\n.*\n.*\"Unload\"", output);
+		Assert.EndsWith("GUI: \nonUnloadAssetBundle\n", output);
+	}
+
+	[Fact]
+	public void AMissingAssetBundleLogsItsErrorAndAddsNothing()
+	{
+		string bundle = Path.Combine(Application.dataPath, "uniSWF/Examples/Extra examples/AssetBundleLoading/assetBundles/assetBundleAssets0.unity3d");
+		File.Move(bundle, bundle + ".gone");
+		try
+		{
+			string output = Example.Run("AssetBundle", "frames 2", "show");
+			Assert.StartsWith("Error: Failed to load asset bundle\n", output);
+			Assert.DoesNotContain("symbol", output);
+		}
+		finally
+		{
+			File.Move(bundle + ".gone", bundle);
+		}
 	}
 }

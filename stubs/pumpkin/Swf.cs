@@ -110,6 +110,8 @@ namespace pumpkin.swf
 		internal void build(MovieClip clip, XmlElement definition)
 		{
 			string symbolName = definition.GetAttribute("name");
+			// Named after its symbol until placed under an instance name.
+			clip.name = symbolName;
 			clip.swfUri = new SwfURI { swf = uri, symbol = symbolName };
 			clip.totalFrames = (int)number(definition, "frames", 1);
 			if (definition.HasAttribute("grid"))
