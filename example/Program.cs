@@ -32,61 +32,6 @@ public static class Program
 		{ "AssetBundle", () => overlay("Camera").AddComponent<AssetBundleExample>() },
 	};
 
-	static void scale9()
-	{
-		Scale9ExampleBehaviour example = overlay("Scale9").AddComponent<Scale9ExampleBehaviour>();
-		example.x = 220;
-		example.y = 350;
-		example.scaleX = 1;
-		example.scaleY = 1;
-	}
-
-	static GameObject camera()
-	{
-		GameObject go = new GameObject("Camera");
-		go.AddComponent<Camera>();
-		return go;
-	}
-
-	static BMFontDefinition[] fonts()
-	{
-		BMFontDefinition font = new BMFontDefinition();
-		font.fontName = "Times Bold";
-		font.size = 64;
-		font.fontAsset = new TextAsset(File.ReadAllText(Path.Combine(Application.dataPath, "uniSWF/Examples/Extra examples/BMFont reader/fonts/TimesBold.xml")));
-		font.textures = new Texture[] { new Texture() };
-		return new[] { font };
-	}
-
-	static void programaticTextFields()
-	{
-		GameObject go = camera();
-		go.AddComponent<BMFontsBehaviour>().bmFonts = fonts();
-		go.AddComponent<ProgramaticTextFields>();
-	}
-
-	static void arPanel()
-	{
-		new GameObject("MainLight").AddComponent<Light>();
-		GameObject player = new GameObject("player");
-		player.transform.position = new Vector3(0, 0, 3);
-		Collider bounds = new GameObject("bounds").AddComponent<Collider>();
-		bounds.size = new Vector3(20, 2, 20);
-		GameObject panel = new GameObject("panel");
-		panel.AddComponent<MovieClipBehaviour>().linkage = "uniSWF/Examples/Extra examples/AR panel/swf/arPanel.swf:Panel";
-		ARPanelControllerCS controller = panel.AddComponent<ARPanelControllerCS>();
-		controller.player = player;
-		controller.moveBounds = bounds;
-	}
-
-	static GameObject overlay(string name)
-	{
-		GameObject go = camera();
-		go.name = name;
-		go.AddComponent<MovieClipOverlayCameraBehaviour>();
-		return go;
-	}
-
 	static void game()
 	{
 		GameObject go = new GameObject("player");
@@ -120,6 +65,61 @@ public static class Program
 		rocha r = go.AddComponent<rocha>();
 		r.atritoMinimo = 1;
 		r.atritoMaximo = 4;
+		return go;
+	}
+
+	static void arPanel()
+	{
+		new GameObject("MainLight").AddComponent<Light>();
+		GameObject player = new GameObject("player");
+		player.transform.position = new Vector3(0, 0, 3);
+		Collider bounds = new GameObject("bounds").AddComponent<Collider>();
+		bounds.size = new Vector3(20, 2, 20);
+		GameObject panel = new GameObject("panel");
+		panel.AddComponent<MovieClipBehaviour>().linkage = "uniSWF/Examples/Extra examples/AR panel/swf/arPanel.swf:Panel";
+		ARPanelControllerCS controller = panel.AddComponent<ARPanelControllerCS>();
+		controller.player = player;
+		controller.moveBounds = bounds;
+	}
+
+	static void programaticTextFields()
+	{
+		GameObject go = camera();
+		go.AddComponent<BMFontsBehaviour>().bmFonts = fonts();
+		go.AddComponent<ProgramaticTextFields>();
+	}
+
+	static void scale9()
+	{
+		Scale9ExampleBehaviour example = overlay("Scale9").AddComponent<Scale9ExampleBehaviour>();
+		example.x = 220;
+		example.y = 350;
+		example.scaleX = 1;
+		example.scaleY = 1;
+	}
+
+	static BMFontDefinition[] fonts()
+	{
+		BMFontDefinition font = new BMFontDefinition();
+		font.fontName = "Times Bold";
+		font.size = 64;
+		font.fontAsset = new TextAsset(File.ReadAllText(Path.Combine(Application.dataPath, "uniSWF/Examples/Extra examples/BMFont reader/fonts/TimesBold.xml")));
+		font.textures = new Texture[] { new Texture() };
+		return new[] { font };
+	}
+
+	static GameObject camera()
+	{
+		GameObject go = new GameObject("Camera");
+		go.AddComponent<Camera>();
+		return go;
+	}
+
+	static GameObject overlay(string name)
+	{
+		GameObject go = camera();
+		go.name = name;
+		go.AddComponent<MovieClipOverlayCameraBehaviour>();
 		return go;
 	}
 
@@ -167,8 +167,11 @@ public static class Program
 					keyboard.text = rest;
 				break;
 			case "done":
-				keyboard.done = true;
-				keyboard.active = false;
+				if (keyboard != null)
+				{
+					keyboard.done = true;
+					keyboard.active = false;
+				}
 				break;
 			case "axis":
 				Input.axes["Horizontal"] = number(words[1]);
