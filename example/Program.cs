@@ -224,8 +224,8 @@ public static class Program
 			return;
 		}
 		TextField field = target as TextField;
-		if (types.Length > 1 && field != null && field.type == TextFieldType.INPUT)
-			target.stage.focus = target;
+		if (types.Length > 1)
+			target.stage.focus = field != null && field.type == TextFieldType.INPUT ? target : null;
 		foreach (string type in types)
 			target.fireEvent(new MouseEvent(type));
 	}

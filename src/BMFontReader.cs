@@ -117,9 +117,8 @@ public class BMFontReader
 				int cid =  ctx.genUniqueCid();
 				ctx.exports[cid] = assetInfo; 
 
-				// Bitmap data always comes from the first texture. The page only supplies the
-				// texture name.
-				assetInfo.bitmapData = ctx.textureManager.getBitmapDataFromSceneTexture(assetInfo.textureUri, fontAsset.textures[0]);
+				// Bitmap data comes from the texture at the glyph's page index.
+				assetInfo.bitmapData = ctx.textureManager.getBitmapDataFromSceneTexture(assetInfo.textureUri, fontAsset.textures[page]);
 				
 				BitmapFontCharInfo charInfo = new BitmapFontCharInfo();
 				charInfo.c = id;

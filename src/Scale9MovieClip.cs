@@ -37,6 +37,9 @@ public class Scale9MovieClip : MovieClip
   
     private void init(CEvent e)
     {
+        // Slices once; a later ADDED_TO_STAGE would find the tile container as the first child.
+        removeEventListener(CEvent.ADDED_TO_STAGE, init);
+
         // I removed the need for a button instance with a '_scale9' name in
         // the swf. you can add your movieclip directly to the stage (mc.addChild(sprite);)
         // and it will take that to do the Scale9 scaling. To use this technique; create

@@ -41,8 +41,7 @@ public class TouchInputHelper : MonoBehaviour
 	
 	protected void onTouchKeyboardFocusIn(CEvent e)
 	{
-		// Focus-in uses target, because stage listeners see the bubbled event; focus-out uses
-		// currentTarget.
+		// Uses target, because stage listeners see the bubbled event.
 		TextField txt = e.target as TextField;
 
 		if(txt != null)
@@ -62,7 +61,7 @@ public class TouchInputHelper : MonoBehaviour
 	
 	protected void onTouchKeyboardFocusOut(CEvent e)
 	{
-		TextField txt = e.currentTarget as TextField;
+		TextField txt = e.target as TextField;
 
 		if(txt != null)
 		{

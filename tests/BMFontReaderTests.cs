@@ -30,5 +30,11 @@ public class BMFontReaderTests
 		Assert.Equal(glyphs.Min(g => float.Parse(g.GetAttribute("yoffset"))), font.cursorMinY);
 		Assert.Equal(glyphs.Max(g => float.Parse(g.GetAttribute("yoffset")) + float.Parse(g.GetAttribute("height"))), font.cursorMaxY);
 		Assert.True(MovieClipPlayer.getRuntimeContent("BMUserFonts").textureManager.textures.ContainsKey("TimesBold_0"));
+
+		// A glyph on a later page takes that page's texture.
+		definition = new BMFontDefinition { fontName = "Paged", size = 8, textures = new[] { new Texture(), new Texture() }, fontAsset = new TextAsset("<font><pages><page id=\"0\" file=\"Paged_0.png\"/><page id=\"1\" file=\"Paged_1.png\"/></pages>"
+			+ "<chars><char id=\"66\" x=\"0\" y=\"0\" width=\"4\" height=\"8\" yoffset=\"0\" xadvance=\"5\" page=\"1\"/></chars></font>") };
+		font = new BMFontReader().readFontAsset(definition);
+		Assert.Same(definition.textures[1], ctx.exports[font.characters['B'].cid].bitmapData);
 	}
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using pumpkin.display;
 using UnityEngine;
 using Xunit;
 
@@ -118,7 +119,8 @@ public class JobTests
 	[Fact]
 	public void TouchInputOpensTheKeyboardOnATextFieldAndCopiesTypingUntilDone()
 	{
-		string[] shows = Example.Run("TouchInput", "click Root", "show", "click inputTxt", "show", "type hello", "frames 2", "show", "done", "frames 1", "type later", "frames 2", "show").Split("GUI:");
+		string[] shows = Example.Run("TouchInput", "click Root", "show", "click inputTxt", "show", "type hello", "frames 2", "show", "done", "frames 1", "type later", "frames 2", "show",
+			"click inputTxt", "type again", "frames 1", "click Root", "type lost", "frames 1", "show").Split("GUI:");
 		Assert.Contains("symbol Root", shows[0]);
 		Assert.Contains("MovieClip Root (300, 100) ", shows[0]);
 		Assert.DoesNotContain("Keyboard", shows[0]);
@@ -127,6 +129,9 @@ public class JobTests
 		Assert.Contains("alpha 1 focus inputTxt", shows[2]);
 		Assert.Contains("\"hello\"", shows[3]);
 		Assert.DoesNotContain("focus", shows[3]);
+		// Focus leaving the field without done also lets it go.
+		Assert.Contains("\"again\"", shows[4]);
+		Assert.DoesNotContain("focus", shows[4]);
 	}
 
 	[Fact]
@@ -165,6 +170,17 @@ public class JobTests
 		Assert.Contains("Sprite  (0, 0) 3x10 scale (0.5, 1) ", shows[1]);
 		Assert.Contains("Sprite  (3, 10) 270x50 scale (1, 1) ", shows[1]);
 		Assert.Contains("Sprite  (276, 60) 3x10 scale (0.5, 1) ", shows[1]);
+	}
+
+	[Fact]
+	public void AScale9ClipPutBackOnTheStageKeepsItsNineTiles()
+	{
+		Stage stage = new Stage();
+		Scale9MovieClip clip = new Scale9MovieClip("uniSWF/Examples/Extra examples/Custom Scale9/swf/scale9Example.swf:ButtonSliceExample1");
+		stage.addChild(clip);
+		stage.removeChild(clip);
+		stage.addChild(clip);
+		Assert.Equal(9, clip.getChildAt<DisplayObjectContainer>(0).numChildren);
 	}
 
 	[Fact]
