@@ -8,6 +8,7 @@ using System.Reflection;
 using pumpkin.display;
 using pumpkin.events;
 using pumpkin.text;
+using pumpkin.utils;
 using UnityEngine;
 
 namespace pumpkin.ui
@@ -74,7 +75,7 @@ namespace pumpkin.tweener
 			elapsed += deltaTime;
 			float done = Math.Min(elapsed / time, 1);
 			foreach (KeyValuePair<FieldInfo, float[]> f in fields)
-				f.Key.SetValue(target, f.Value[0] + (f.Value[1] - f.Value[0]) * done);
+				f.Key.SetValue(target, Interpolation.lerpFloat(f.Value[0], f.Value[1], done));
 			if (done < 1)
 				return false;
 			if (onComplete != null)
