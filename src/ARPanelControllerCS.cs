@@ -82,20 +82,17 @@ public class ARPanelControllerCS : MonoBehaviour
 
 	private  void onItemTileMouseEnter(MouseEvent evt)
 	{
-		MouseEvent mouseEvt = evt as MouseEvent;
-		(mouseEvt.currentTarget as MovieClip).gotoAndStop(2);
+		(evt.currentTarget as MovieClip).gotoAndStop(2);
 	}
 	
 	private void onItemTileMouseLeave(MouseEvent evt)
 	{
-		MouseEvent mouseEvt = evt as MouseEvent;
-		(mouseEvt.currentTarget as MovieClip).gotoAndStop(1);
+		(evt.currentTarget as MovieClip).gotoAndStop(1);
 	}
 	
 	private void onItemTileMouseDown(CEvent evt)
 	{
-		MouseEvent mouseEvt = evt as MouseEvent;
-		(mouseEvt.currentTarget as MovieClip).gotoAndStop(2);
+		(evt.currentTarget as MovieClip).gotoAndStop(2);
 
 		zSpacePosAnimOffsetTarget = 0.5f;
 		targetPitch = 0.8f;
@@ -103,8 +100,7 @@ public class ARPanelControllerCS : MonoBehaviour
 
 	private void onItemTileMouseUp(CEvent evt)
 	{
-		MouseEvent mouseEvt = evt as MouseEvent;
-		(mouseEvt.currentTarget as MovieClip).gotoAndStop(1);
+		(evt.currentTarget as MovieClip).gotoAndStop(1);
 
 		zSpacePosAnimOffsetTarget = 0;
 		targetPitch = 1f;
@@ -112,8 +108,6 @@ public class ARPanelControllerCS : MonoBehaviour
 	
 	private void onActivateMouseDown(CEvent evt)
 	{
-		MouseEvent mouseEvt = evt as MouseEvent;
-
 		Vector3 pos = player.transform.position - transform.position;
 
 		// The buffer lets a click still activate slightly past interactDistance, matching the
