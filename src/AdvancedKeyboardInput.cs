@@ -58,7 +58,7 @@ public class AdvancedKeyboardInput : MonoBehaviour
 
 		// Sends the event to the focused object if there is one, otherwise to the stage, just like
 		// a real key press.
-		ke.charString = charString.ToString();
+		ke.charString = charString;
 
 		if(stage.focus != null)
 		{
